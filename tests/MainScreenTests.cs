@@ -1,0 +1,108 @@
+using UnityEngine;
+using Xunit;
+
+public class MainScreenTests : Play
+{
+	[Fact]
+	public void FirstLaunchStoresSoundOnAndLaterLaunchesFollowTheStoredState ()
+	{
+		string look = Start () + Run ("look");
+		Assert.Equal ("true", PlayerPrefs.GetString ("soundEnabled"));
+		Assert.Contains ("sound backClip", look);
+		PlayerPrefs.SetString ("soundEnabled", "false");
+		look = Start () + Run ("look");
+		Assert.Contains ("sound 160,250 160x50 [soundEnabled, False]", look);
+		Assert.DoesNotContain ("sound backClip", look);
+	}
+
+	[Fact]
+	public void SoundButtonStopsAndResumesTheMusicOrStartsItAnew ()
+	{
+		Start ();
+		Assert.DoesNotContain ("sound backClip", Run ("tap sound", "look"));
+		Assert.Equal ("false", PlayerPrefs.GetString ("soundEnabled"));
+		Assert.Contains ("sound backClip", Run ("tap sound", "look"));
+		Assert.Equal ("true", PlayerPrefs.GetString ("soundEnabled"));
+		Run ("tap sound", "wait 61");
+		Assert.Null (GameObject.Find ("One shot audio"));
+		Assert.Contains ("sound backClip", Run ("tap sound", "look"));
+	}
+
+	[Fact]
+	public void StartLoadsTheGameScreen ()
+	{
+		Start ();
+		Assert.Contains ("background_table", Run ("tap start", "look"));
+	}
+
+	[Fact]
+	public void ExitAndEscapeQuitTheGame ()
+	{
+		Start ();
+		Run ("tap exit");
+		Assert.True (Engine.quit);
+		Start ();
+		Assert.DoesNotContain ("sound backClip", Run ("key escape", "look"));
+		Assert.True (Engine.quit);
+	}
+
+	[Fact]
+	public void MoreGamesOpensTheDeveloperPage ()
+	{
+		Start ();
+		string printed = Run ("tap SMore");
+		Assert.Contains ("OpenURL https://", printed);
+		Assert.Contains ("open url", printed);
+	}
+
+	[Fact]
+	public void BigOneCallsTheActivity ()
+	{
+		Start ();
+		Assert.Contains ("Android: com.unity3d.player.UnityPlayer.currentActivity.startBigOne()", Run ("tap bigone"));
+	}
+
+	[Theory]
+	[InlineData ("1", "type admob 1", "HandleInterstitialLoaded event received.")]
+	[InlineData ("2", "type admob 2", "StartApp: AUTOMATIC banner at the TOP")]
+	public void ConfigTextChoosesTheAdNetwork (string config, string type, string setUp)
+	{
+		string printed = Start (config);
+		Assert.Contains (type, printed);
+		Assert.Contains (setUp, printed);
+	}
+
+	[Theory]
+	[InlineData (null)]
+	[InlineData ("none")]
+	public void AFailedConfigSetsUpNoNetworkAndTheGameStillPlays (string config)
+	{
+		string printed = Start (config);
+		Assert.Contains ("System.FormatException", printed);
+		Assert.DoesNotContain ("type admob", printed);
+		Assert.DoesNotContain ("HandleAdLoaded", printed);
+		Assert.Matches (@"square\d -?\d+,546 36x36", Run ("tap start", "wait 1.1", "look"));
+	}
+
+	[Fact]
+	public void EscapeReleasedShowsTheBackAd ()
+	{
+		Start ();
+		Assert.Contains ("StartApp: back ad shown", Run ("key escape"));
+		Assert.True (Engine.quit);
+	}
+
+	[Fact]
+	public void BubblesShrinkAndGrowBackAgainAndAgain ()
+	{
+		Start ();
+		var widths = new List<int> ();
+		for (int i = 0; i < 80; i++)
+			widths.Add (int.Parse (Run ("wait 0.1", "look").Split ('\n') [0].Split (' ') [2].Split ('x') [0]));
+		int least = widths.IndexOf (widths.Min ());
+		int grown = widths.FindIndex (least, w => w == 40);
+		Assert.InRange (widths [least], 36, 39);
+		Assert.InRange (grown, least, 79);
+		Assert.Contains (widths.Skip (grown), w => w < 39);
+	}
+}
