@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -175,9 +176,9 @@ public class GameScreenTests : Play
 		string look = Run ("tap start", "wait 0.1", "look");
 		Assert.Contains ("background_table 320,240 720x720", look);
 		Assert.Contains ("left 20,-170 100x50", look);
-		var board = look.Split ('\n').Where (l => l.StartsWith ("square") && l.Contains (",6") == false).ToList ();
-		Assert.NotEmpty (board);
-		Assert.All (board, l => Assert.Matches (@"^square\d (-?\d+),\d+ 72x36$", l));
-		Assert.All (board, l => Assert.Equal (0, (int.Parse (l.Split (' ') [1].Split (',') [0]) - 356) % 72));
+		var board = Regex.Matches (look, @"square\d (-?\d+),(-?\d+) (\d+)x36").Where (m => int.Parse (m.Groups [2].Value) < 600).ToList ();
+		Assert.Equal (4, board.Count);
+		Assert.All (board, m => Assert.Equal ("72", m.Groups [3].Value));
+		Assert.All (board, m => Assert.Equal (0, (int.Parse (m.Groups [1].Value) - 356) % 72));
 	}
 }

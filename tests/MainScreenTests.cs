@@ -99,10 +99,10 @@ public class MainScreenTests : Play
 		var widths = new List<int> ();
 		for (int i = 0; i < 80; i++)
 			widths.Add (int.Parse (Run ("wait 0.1", "look").Split ('\n') [0].Split (' ') [2].Split ('x') [0]));
-		int least = widths.IndexOf (widths.Min ());
-		int grown = widths.FindIndex (least, w => w == 40);
-		Assert.InRange (widths [least], 36, 39);
-		Assert.InRange (grown, least, 79);
+		int shrunk = widths.FindIndex (w => w < 39);
+		int grown = widths.FindIndex (Math.Max (shrunk, 0), w => w == 40);
+		Assert.InRange (widths.Min (), 36, 39);
+		Assert.InRange (shrunk, 0, grown);
 		Assert.Contains (widths.Skip (grown), w => w < 39);
 	}
 }

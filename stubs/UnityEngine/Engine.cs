@@ -61,10 +61,8 @@ namespace UnityEngine
 					i.owner.Call (i.method);
 				}
 			}
-			foreach (var (owner, routine) in routines.ToList ()) {
-				if (!(routine.Current is WWW www) || www.isDone)
-					Step (owner, routine);
-			}
+			foreach (var (owner, routine) in routines.ToList ())
+				Step (owner, routine);
 			foreach (var g in objects.Where (g => g.dieAt <= Time.time).ToList ())
 				Object.Destroy (g);
 			Input.wasFire = Input.fire;

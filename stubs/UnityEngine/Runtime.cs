@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -149,23 +148,20 @@ namespace UnityEngine
 		public static void Save () => File.WriteAllLines (path, values.Select (p => p.Key + "=" + p.Value));
 	}
 
-	// Fetches the text of an http(s) or file: address; data is empty when that fails.
+	// Fetches the text of an http(s) or file: address while it is made, so its download has ended by the next frame;
+	// data is empty when that fails.
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient ();
-		readonly Task<string> download;
+		public readonly string data = "";
 
 		public WWW (string url)
 		{
 			try {
-				download = url.StartsWith ("file:") ? Task.FromResult (File.ReadAllText (new Uri (url).LocalPath)) : http.GetStringAsync (url);
-			} catch (Exception e) {
-				download = Task.FromException<string> (e);
+				data = url.StartsWith ("file:") ? File.ReadAllText (new Uri (url).LocalPath) : http.GetStringAsync (url).Result;
+			} catch (Exception) {
 			}
 		}
-
-		public bool isDone => download.IsCompleted;
-		public string data => download.IsCompletedSuccessfully ? download.Result : "";
 	}
 
 	// No Android device here: a static call prints the class and method it would reach.
