@@ -32,8 +32,8 @@ public static class Player
 		Engine.scenes ["MainScreen"] = Scenes.MainScreen;
 		Engine.scenes ["GameScreen"] = Scenes.GameScreen;
 		Application.LoadLevel ("MainScreen");
-		Engine.Frame ();
-		Engine.Frame ();
+		Engine.Frame (); // loads the MainScreen at its end
+		Engine.Frame (); // starts it
 	}
 
 	public static void Command (string line)
@@ -77,13 +77,15 @@ public static class Player
 			Console.WriteLine ("no object named " + name + " on the screen");
 			return;
 		}
-		var position = target.transform.position;
-		Input.mousePosition = new Vector3 (Screen.width / 2f + position.x * 100, Screen.height / 2f + position.y * 100, 0);
+		Input.mousePosition = Pixels (target.transform.position);
 		Input.fire = true;
 		Wait (Math.Max (frames, 1));
 		Input.fire = false;
 		Engine.Frame ();
 	}
+
+	// Screen pixels of a world point, as the camera shows it: 100 a unit, the screen's centre at the origin.
+	static Vector3 Pixels (Vector3 world) => new Vector3 (Screen.width / 2f + world.x * 100, Screen.height / 2f + world.y * 100, 0);
 
 	// Each visible sprite as "name x,y widthxheight" in screen pixels, top first, with its animator's values, then the
 	// sounds that play.
@@ -94,8 +96,9 @@ public static class Player
 		              where r != null && r.enabled
 		              let b = r.bounds
 		              let a = g.GetComponent<Animator> ()
-		              let x = (int)Math.Round (Screen.width / 2f + b.center.x * 100)
-		              let y = (int)Math.Round (Screen.height / 2f + b.center.y * 100)
+		              let p = Pixels (b.center)
+		              let x = (int)Math.Round (p.x)
+		              let y = (int)Math.Round (p.y)
 		              orderby -y, x
 		              select $"{g.name.Replace ("(Clone)", "")} {x},{y} {Math.Round (b.size.x * 100)}x{Math.Round (b.size.y * 100)}{(a == null ? "" : " " + string.Join (" ", a.bools))}";
 		foreach (var sprite in sprites)

@@ -103,6 +103,7 @@ public class MainScreenTests : Play
 		int grown = widths.FindIndex (Math.Max (shrunk, 0), w => w == 40);
 		Assert.InRange (widths.Min (), 36, 39);
 		Assert.InRange (shrunk, 0, grown);
+		Assert.Contains (Enumerable.Range (1, 79), i => widths [i - 1] < widths [i] && widths [i] < 40);
 		Assert.Contains (widths.Skip (grown), w => w < 39);
 	}
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public class Invocation
+		internal class Invocation
 		{
 			public MonoBehaviour owner;
 			public string method;
@@ -34,14 +34,20 @@ namespace UnityEngine
 				c.Call ("Awake");
 		}
 
-		internal static void Step (MonoBehaviour owner, IEnumerator routine)
+		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
-			routines.RemoveAll (r => r.routine == routine);
+			if (Step (owner, routine))
+				routines.Add ((owner, routine));
+		}
+
+		// Runs a coroutine to its next yield; answers whether it goes on.
+		static bool Step (MonoBehaviour owner, IEnumerator routine)
+		{
 			try {
-				if (!owner.destroyed && routine.MoveNext ())
-					routines.Add ((owner, routine));
+				return !owner.destroyed && routine.MoveNext ();
 			} catch (Exception e) {
 				Debug.Log (e);
+				return false;
 			}
 		}
 
@@ -61,8 +67,9 @@ namespace UnityEngine
 					i.owner.Call (i.method);
 				}
 			}
-			foreach (var (owner, routine) in routines.ToList ())
-				Step (owner, routine);
+			foreach (var r in routines.ToList ())
+				if (!Step (r.owner, r.routine))
+					routines.Remove (r);
 			foreach (var g in objects.Where (g => g.dieAt <= Time.time).ToList ())
 				Object.Destroy (g);
 			Input.wasFire = Input.fire;

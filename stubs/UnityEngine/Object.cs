@@ -130,7 +130,7 @@ namespace UnityEngine
 
 		public void CancelInvoke () => Engine.invokes.RemoveAll (i => ReferenceEquals (i.owner, this));
 
-		public void StartCoroutine (IEnumerator routine) => Engine.Step (this, routine);
+		public void StartCoroutine (IEnumerator routine) => Engine.StartCoroutine (this, routine);
 	}
 
 	public class Renderer : Component
