@@ -47,9 +47,9 @@ public static class Scenes
 		manager.speed = 1;
 		manager.isEndGame = false;
 		Sprite ("background_table", 0, 0, 360, 720).AddComponent<Scale> ();
-		Sprite ("box_brick", -1.1f, 4.4f, 140, 100);
-		Sprite ("box_score", 0.4f, 4.4f, 70, 30);
-		Sprite ("box_best", 1.2f, 4.4f, 70, 30);
+		Sprite ("box_brick", 2.5f, 2.6f, 140, 100);
+		Sprite ("box_score", 2.5f, 1.2f, 70, 30);
+		Sprite ("box_best", 2.5f, 0.6f, 70, 30);
 		string[] buttons = { "left", "right", "down", "circle", "pause_resume", "exit" };
 		for (int i = 0; i < buttons.Length; i++)
 			Sprite (buttons [i], i * 0.6f - 1.5f, -4.1f, 50, 50).AddComponent<Scale> ();

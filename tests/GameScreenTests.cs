@@ -17,8 +17,8 @@ public class GameScreenTests : Play
 		Start ();
 		string look = Run ("look", "tap start", "wait 3.1", "look");
 		Assert.Contains ("start 160,320", look);
-		Assert.Contains ("\n0 203,680 12x22", look);
-		Assert.Contains ("\n7 283,680 12x22", look);
+		Assert.Contains ("\n0 413,360 12x22", look);
+		Assert.Contains ("\n7 413,300 12x22", look);
 		Assert.Contains ("exit 310,-170 50x50", look);
 		Assert.Equal (8, look.Split ('\n').Count (l => l.StartsWith ("square")));
 		Assert.Matches (@"square\d -?\d+,474 36x36", look);
@@ -72,8 +72,8 @@ public class GameScreenTests : Play
 		Drop (2, -1);
 		Drop (11, 3);
 		string look = Run ("look");
-		Assert.Contains ("\n1 203,680 12x22", look);
-		Assert.Contains ("\n1 283,680 12x22", look);
+		Assert.Contains ("\n1 413,360 12x22", look);
+		Assert.Contains ("\n1 413,300 12x22", look);
 		Assert.Equal (1, PlayerPrefs.GetInt ("best"));
 		Assert.Equal (5, look.Split ('\n').Count (l => l.StartsWith ("partical")));
 		Assert.Contains ("sound clearClip", look);
@@ -93,8 +93,8 @@ public class GameScreenTests : Play
 		foreach (int columns in new[] { -5, -3, -1, 1, 3 })
 			Drop (11, columns);
 		string look = Run ("look");
-		Assert.Contains ("\n4 203,680 12x22", look);
-		Assert.Contains ("\n9 283,680 12x22", look);
+		Assert.Contains ("\n4 413,360 12x22", look);
+		Assert.Contains ("\n9 413,300 12x22", look);
 		Assert.Equal (9, PlayerPrefs.GetInt ("best"));
 		Assert.Equal (0.9f, Game.speed, 0.001f);
 	}
@@ -176,7 +176,7 @@ public class GameScreenTests : Play
 		string look = Run ("tap start", "wait 0.1", "look");
 		Assert.Contains ("background_table 320,240 720x720", look);
 		Assert.Contains ("left 20,-170 100x50", look);
-		var board = Regex.Matches (look, @"square\d (-?\d+),(-?\d+) (\d+)x36").Where (m => int.Parse (m.Groups [2].Value) < 600).ToList ();
+		var board = Regex.Matches (look, @"square\d (-?\d+),(474|510|546|582) (\d+)x36");
 		Assert.Equal (4, board.Count);
 		Assert.All (board, m => Assert.Equal ("72", m.Groups [3].Value));
 		Assert.All (board, m => Assert.Equal (0, (int.Parse (m.Groups [1].Value) - 356) % 72));
