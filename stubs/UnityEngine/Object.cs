@@ -114,12 +114,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get => position; set => position = value; }
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool started;
 
@@ -141,7 +136,7 @@ namespace UnityEngine
 		public Bounds bounds => new Bounds (transform.position, new Vector3 (size.x * Math.Abs (transform.localScale.x), size.y * Math.Abs (transform.localScale.y), 0));
 	}
 
-	public class Animator : Behaviour
+	public class Animator : Component
 	{
 		internal Dictionary<string, bool> bools = new Dictionary<string, bool> ();
 
@@ -150,7 +145,7 @@ namespace UnityEngine
 		public void SetBool (string name, bool value) => bools [name] = value;
 	}
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public static Camera main => FindObjectOfType<Camera> ();
 
@@ -170,7 +165,7 @@ namespace UnityEngine
 	}
 
 	// No sound is made: a source only knows its clip and whether it plays.
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 		public bool isPlaying;
