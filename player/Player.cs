@@ -77,26 +77,24 @@ public static class Player
 			Console.WriteLine ("no object named " + name + " on the screen");
 			return;
 		}
-		Input.mousePosition = Pixels (target.transform.position);
+		Input.mousePosition = Camera.main.WorldToScreenPoint (target.transform.position);
 		Input.fire = true;
 		Wait (Math.Max (frames, 1));
 		Input.fire = false;
 		Engine.Frame ();
 	}
 
-	// Screen pixels of a world point, as the camera shows it: 100 a unit, the screen's centre at the origin.
-	static Vector3 Pixels (Vector3 world) => new Vector3 (Screen.width / 2f + world.x * 100, Screen.height / 2f + world.y * 100, 0);
-
-	// Each visible sprite as "name x,y widthxheight" in screen pixels, top first, with its animator's values, then the
+	// Each visible sprite as "name x,y widthxheight" in screen pixels as the camera shows them, top first, with its animator's values, then the
 	// sounds that play.
 	static void Look ()
 	{
+		var camera = Camera.main;
 		var sprites = from g in Engine.Live ()
 		              let r = g.GetComponent<Renderer> ()
 		              where r != null && r.enabled
 		              let b = r.bounds
 		              let a = g.GetComponent<Animator> ()
-		              let p = Pixels (b.center)
+		              let p = camera.WorldToScreenPoint (b.center)
 		              let x = (int)Math.Round (p.x)
 		              let y = (int)Math.Round (p.y)
 		              orderby -y, x

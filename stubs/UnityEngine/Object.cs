@@ -151,6 +151,7 @@ namespace UnityEngine
 
 		// 100 screen pixels a world unit, the screen's centre at the world's origin.
 		public Ray ScreenPointToRay (Vector3 p) => new Ray { origin = new Vector3 ((p.x - Screen.width / 2f) / 100, (p.y - Screen.height / 2f) / 100, 0) };
+		public Vector3 WorldToScreenPoint (Vector3 p) => new Vector3 (Screen.width / 2f + p.x * 100, Screen.height / 2f + p.y * 100, 0);
 	}
 
 	public class AudioClip : Object
