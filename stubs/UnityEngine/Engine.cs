@@ -77,6 +77,7 @@ namespace UnityEngine
 			if (level != null)
 				Load ();
 			objects.RemoveAll (g => g.destroyed);
+			invokes.RemoveAll (i => i.owner.destroyed);
 		}
 
 		// The level's objects go, those kept with DontDestroyOnLoad stay, and the named scene is built.
