@@ -557,6 +557,9 @@ public class Manager : MonoBehaviour
 	
 	public void goRight ()
 	{
+		if (isPaused || isEndGame) {
+			return;
+		}
 		curJ++;
 		if (canMove ()) {
 			resetPosition ();
@@ -570,6 +573,9 @@ public class Manager : MonoBehaviour
 	
 	public void goLeft ()
 	{
+		if (isPaused || isEndGame) {
+			return;
+		}
 		curJ--;
 		if (canMove ()) {
 			resetPosition ();
@@ -583,6 +589,9 @@ public class Manager : MonoBehaviour
 	
 	public void goCircle ()
 	{
+		if (isPaused || isEndGame) {
+			return;
+		}
 		int nextId = GetNextObjectId (curObjectId);
 		int[] cur = GetTetrisValue (nextId);
 		

@@ -107,8 +107,8 @@ public class ShowAdmob : MonoBehaviour {
 	
 	public void ShowInter()
 	{
-		RequestInterstitial();
 		interstitial.Show ();
+		RequestInterstitial();
 	} 
 	
 	public void DestroyInter()

@@ -40,9 +40,11 @@ public class StartGame : MonoBehaviour {
 		WWW www = new WWW (_urlFileTXT);
 
 		yield return www;
-		// Throws if the download fails or the text isn't a number, and then no ad network is set
-		// up.
-		GameContext.typeAdmob = int.Parse (www.data);
+		// A failed download or a text that isn't a number keeps the network chosen so far, AdMob at first.
+		int type;
+		if (int.TryParse (www.data, out type)) {
+			GameContext.typeAdmob = type;
+		}
 
 		// 2 selects StartApp; any other number selects AdMob.
 		if(GameContext.typeAdmob==2)

@@ -120,6 +120,7 @@ public class GameScreenTests : Play
 		string look = Run ("wait 3", "look");
 		Assert.Contains ("[isPaused, True]", look);
 		Assert.Matches (@"square\d -?\d+,582 36x36", look);
+		Assert.Equal (look, Run ("tap right", "tap circle", "look"));
 		Assert.Contains ("sound unPauseClip", Run ("tap pause_resume", "look"));
 		Assert.DoesNotMatch (@"square\d -?\d+,582 36x36", Run ("wait 1.1", "look"));
 	}
@@ -163,8 +164,8 @@ public class GameScreenTests : Play
 		StartAppAds.Instance.AddBanner ();
 		ShowAdmob.Instance.adUnitID = "";
 		ShowAdmob.Instance.SetAdmobGoogle ();
-		Assert.Equal (new[] { "BannerView hidden", "HandleAdOpened event received", "HandleInterstitialLoaded event received.",
-			"HandleInterstitialOpened event received", "InterstitialAd destroyed", "StartApp: banner removed",
+		Assert.Equal (new[] { "BannerView hidden", "HandleAdOpened event received", "HandleInterstitialOpened event received",
+			"HandleInterstitialLoaded event received.", "InterstitialAd destroyed", "StartApp: banner removed",
 			"StartApp: AUTOMATIC banner at the BOTTOM", "HandleFailedToReceiveAd event received with message: no ad unit id" },
 			Run ().Split ('\n').Where (l => l.Length > 0).Take (8));
 	}

@@ -75,13 +75,15 @@ public class MainScreenTests : Play
 	[Theory]
 	[InlineData (null)]
 	[InlineData ("none")]
-	public void AFailedConfigSetsUpNoNetworkAndTheGameStillPlays (string config)
+	public void AFailedConfigKeepsAdMobAndTheGameStillPlays (string config)
 	{
 		string printed = Start (config);
-		Assert.Contains ("System.FormatException", printed);
-		Assert.DoesNotContain ("type admob", printed);
-		Assert.DoesNotContain ("HandleAdLoaded", printed);
+		Assert.Contains ("type admob 1", printed);
+		Assert.Contains ("HandleInterstitialLoaded", printed);
 		Assert.Matches (@"square\d -?\d+,546 36x36", Run ("tap start", "wait 1.1", "look"));
+		printed = Run ("tap pause_resume", "tap exit", "look");
+		Assert.Contains ("start 160,320", printed);
+		Assert.DoesNotContain ("Exception", printed);
 	}
 
 	[Fact]

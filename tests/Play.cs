@@ -15,6 +15,7 @@ public abstract class Play : IDisposable
 	{
 		Console.SetOut (output);
 		PlayerPrefs.file = Path.Combine (folder, "prefs");
+		GameContext.typeAdmob = GameContext.ADMOB_GOOOGLE;
 	}
 
 	// Starts the player; a null config leaves the config file missing.
