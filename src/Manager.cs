@@ -329,8 +329,7 @@ public class Manager : MonoBehaviour
 		}
 		if ((bestGO != null) && (bestGO.Length >= 1)) {
 			for (int i = 0; i < bestGO.Length; i++) {
-				GameObject gameObject = bestGO [i];
-				Destroy (gameObject);
+				Destroy (bestGO [i]);
 			}
 		}
 		bestGO = new GameObject[arr.Count];
@@ -359,8 +358,7 @@ public class Manager : MonoBehaviour
 		}
 		if ((scoreGO != null) && (scoreGO.Length >= 1)) {
 			for (int i = 0; i < scoreGO.Length; i++) {
-				GameObject gameObject = scoreGO [i];
-				Destroy (gameObject);
+				Destroy (scoreGO [i]);
 			}
 		}
 		scoreGO = new GameObject[arr.Count];
@@ -474,7 +472,7 @@ public class Manager : MonoBehaviour
 	
 	void EndGame ()
 	{
-		GameObject go = Instantiate (gameOver, GetPosition (10, 6)+new Vector3(-0.17f,0,0), Quaternion.identity) as GameObject;
+		Instantiate (gameOver, GetPosition (10, 6)+new Vector3(-0.17f,0,0), Quaternion.identity);
 		isEndGame = true;
 		if (PlayerPrefs.GetString ("soundEnabled").CompareTo ("true") == 0) {
 			AudioSource.PlayClipAtPoint (gameOverClip, transform.position);
