@@ -80,7 +80,7 @@ public class Manager : MonoBehaviour
 		if (PlayerPrefs.GetString ("soundEnabled").CompareTo ("true") == 0) {
 			AudioSource.PlayClipAtPoint (startGameClip, transform.position);
 		}
-		ratio = (float)(480 * Screen.width) / (float)(320 * Screen.height);
+		ratio = (float)(480 * Screen.width) / (320 * Screen.height);
 		StartNewItem ();
 		InvokeRepeating ("goDown", speed, speed);
 		initValue ();
@@ -173,7 +173,7 @@ public class Manager : MonoBehaviour
 
 	Vector3 GetPosition (int i, int j)
 	{
-		return GameObject.Find ("background_table").transform.position + new Vector3 ((((float)(j - 6)) * unitW / pixelPerUnit + 0.18f) * ratio, ((float)(i - 11)) * unitH / pixelPerUnit + 0.18f, 0);
+		return GameObject.Find ("background_table").transform.position + new Vector3 (((j - 6) * unitW / pixelPerUnit + 0.18f) * ratio, (i - 11) * unitH / pixelPerUnit + 0.18f, 0);
 	}
 	
 	int GetCurPrefabId (int id)
@@ -549,7 +549,7 @@ public class Manager : MonoBehaviour
 				break;
 			}
 		}
-		speed = 1.0f - (float)level * 0.1f;
+		speed = 1.0f - level * 0.1f;
 		showBest ();
 	}
 	

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Scale : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-		float ratio = (float)(480 * Screen.width) / (float)(320 * Screen.height);
+		float ratio = (float)(480 * Screen.width) / (320 * Screen.height);
 
 		float curScale = transform.localScale.y * ratio;
 		float curPos = transform.localPosition.x * ratio;

@@ -5,7 +5,7 @@ public class ScalePrefab : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		float ratio = (float)(480 * Screen.width) / (float)(320 * Screen.height);
+		float ratio = (float)(480 * Screen.width) / (320 * Screen.height);
 
 		float curScale = transform.localScale.y * ratio;
 

@@ -16,7 +16,7 @@ public class StartAppAds : MonoBehaviour {
 			// Found lazily in the scene; stays null if no such object exists.
 			if (mInstance == null)
 			{
-				mInstance = GameObject.FindObjectOfType<StartAppAds> () as StartAppAds;
+				mInstance = GameObject.FindObjectOfType<StartAppAds> ();
 			}
 			return mInstance;
 		}
