@@ -47,7 +47,7 @@ public class StartGame : MonoBehaviour {
 		}
 
 		// 2 selects StartApp; any other number selects AdMob.
-		if(GameContext.typeAdmob==2)
+		if(GameContext.typeAdmob==GameContext.ADMOB_STARTAPP)
 		{
 			StartAppAds.Instance.SetAdmobStartApps ();
 		}
